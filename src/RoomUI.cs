@@ -18,6 +18,7 @@ public class RoomUI : MonoBehaviour
     private float speed = 1;
     private float currentDeg = 0;
     private Vector3 toTargetVector;
+    private Vector3 newLocalPosition;
     private bool movetToShowToggle = false;
     private bool resetToggle = false;
     private int cardType;
@@ -40,7 +41,6 @@ public class RoomUI : MonoBehaviour
     {
         resetToggle = false;
         gameObject.GetComponent<UnityEngine.UI.Image>().raycastTarget = true;
-        Vector3 newLocalPosition = new Vector3();
         // Only at the start of the animation are the parent, rotation and starting scale captured.
         if (currentDeg == 0)
         {
