@@ -33,6 +33,7 @@ public static class Scene
         GameObject hand = Child("Hand", new GameObject("Canvas"));
         GameObject card = Child("Card", hand);
         GameObject roomUIObject = Child("RoomUI", Child("Slot", card));
+        roomUIObject.transform.localPosition = new Vector3(0, -20, 0);
         roomUIObject.AddComponent<UnityEngine.UI.Image>();
         RoomUI roomUI = roomUIObject.AddComponent<RoomUI>();
         roomUI.roomPrefab = roomPrefab;

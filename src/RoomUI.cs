@@ -94,9 +94,8 @@ public class RoomUI : MonoBehaviour
             currentDeg -= speed;
             float value = Mathf.Sin(Mathf.Deg2Rad * currentDeg);
 
-            // Uses the recorded pose as an offset added to originalLocalPosition, shrinking to
-            // zero at 0 degrees.
-            transform.localPosition = originalLocalPosition + (value * targetLocalPosition);
+            // Eases from the recorded pose back to originalLocalPosition at 0 degrees.
+            transform.localPosition = originalLocalPosition + (value * (targetLocalPosition - originalLocalPosition));
 
             float x_Scale = originalLocalScale + (value * (targetScale - originalLocalScale));
             transform.localScale = new Vector3(x_Scale, x_Scale, x_Scale);

@@ -211,7 +211,7 @@ public class GameTests
     [Fact]
     public void SelectedCardGrowsAndMovesUpThenARightClickCancels()
     {
-        // The card's RoomUI stands at its slot's origin, so 100 up from the card once shown.
+        // The card's RoomUI stands 20 below its slot, so 100 up from the card once shown.
         Card card = SelectCard(0);
         Transform roomUI = card.roomUI.transform;
         Assert.Equal(card.transform.position + new Vector3(0, 100, 0), roomUI.position);
@@ -219,8 +219,9 @@ public class GameTests
 
         Click(1);
         Assert.False(Builder().background.activeSelf);
+        Assert.Equal(card.transform.position.y + 100, roomUI.position.y, 0);
         Frames(90);
-        Assert.Equal(card.transform.position, roomUI.position);
+        Assert.Equal(new Vector3(0, -20, 0), roomUI.localPosition);
         Assert.Equal(new Vector3(1, 1, 1), roomUI.localScale);
     }
 }
