@@ -10,8 +10,8 @@ public class WaitingTurn : MonoBehaviour
 {
     TextMeshProUGUI text;
 
-    // Start is called before the first frame update
-    void Start()
+    // OnEnable is called each time the object is activated
+    void OnEnable()
     {
         text = GetComponent<TextMeshProUGUI>();
         StartCoroutine(waitingAnim());

@@ -328,7 +328,7 @@ namespace UnityEngine
             Input.heldLastFrame.Clear();
         }
 
-        // One frame of 1/60 s: Start, triggers, Update, then the coroutines that are due.
+        // One frame of 1/60 s: OnEnable and Start once, triggers, Update, then the coroutines that are due.
         public static void Frame()
         {
             frame++;
@@ -336,6 +336,7 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in behaviours.Where(behaviour => !behaviour.started))
             {
                 behaviour.started = true;
+                behaviour.Send("OnEnable");
                 behaviour.Send("Start");
             }
             Triggers();
