@@ -15,7 +15,6 @@ namespace Unity.Netcode
         public static NetworkManager Singleton;
         public NetworkSceneManager SceneManager = new NetworkSceneManager();
         public bool IsHost { get; private set; }
-        public bool IsClient { get; private set; }
 
         void Awake()
         {
@@ -25,12 +24,11 @@ namespace Unity.Netcode
         public void StartHost()
         {
             IsHost = true;
-            IsClient = true;
         }
 
+        // There is no host to join.
         public void StartClient()
         {
-            IsClient = true;
         }
     }
 

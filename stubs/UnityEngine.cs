@@ -41,7 +41,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            // Loading a scene unloads nothing here, so every object outlives it already.
+            // Nothing is unloaded here.
         }
 
         // A destroyed object equals null, as in Unity.
