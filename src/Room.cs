@@ -61,7 +61,7 @@ public class Room : MonoBehaviour
         instance.transform.localPosition = new Vector3(-shift + ((index % 3) * 0.5f), shift - (Mathf.FloorToInt(index / 3) * 0.5f), 0);
         // Reparented after positioning, so the local position set above is relative to the room,
         // not to Effects.
-        instance.transform.parent = transform.Find("Effects").transform;
+        instance.transform.parent = transform.Find("Effects");
     }
 
     public void SetCardReference(GameObject cardReference)
@@ -166,7 +166,7 @@ public class Room : MonoBehaviour
         if (requestDelete)
         {
             // Deselects the card before the room goes, so the card can be used again.
-            cardReference.transform.Find("Effects").gameObject.GetComponent<CardEffects>().DeselectCard();
+            cardReference.transform.Find("Effects").GetComponent<CardEffects>().DeselectCard();
             Destroy(this.gameObject);
         }
         coroutineRunning = false;

@@ -69,7 +69,7 @@ public class RoomBuilder : MonoBehaviour
             }
         }
 
-        GameObject.Find("RoomBuilder").gameObject.SetActive(false);
+        GameObject.Find("RoomBuilder").SetActive(false);
     }
 
     public void Reset()
@@ -82,6 +82,6 @@ public class RoomBuilder : MonoBehaviour
                 HideEntrance(i);
             }
         }
-        GameObject.Find("RoomBuilder").gameObject.SetActive(false);
+        GameObject.Find("RoomBuilder").SetActive(false);
     }
 }

@@ -118,7 +118,7 @@ public class RoomUI : MonoBehaviour
     public void Reset()
     {
         resetToggle = true;
-        foreach (Transform ent in transform.Find("Entrance").transform)
+        foreach (Transform ent in transform.Find("Entrance"))
         {
             ent.GetComponent<Entrance>().Reset();
         }
@@ -128,7 +128,7 @@ public class RoomUI : MonoBehaviour
     {
         // A room can only be made once every effect on the card has been used.
         if (cardReference.transform.Find("Effects").GetComponent<CardEffects>().AllEffectUsed() == false) return;
-        GameObject.Find("RoomBuilder").gameObject.GetComponent<RoomBuilderController>().HideUI();
+        GameObject.Find("RoomBuilder").GetComponent<RoomBuilderController>().HideUI();
 
         transform.parent = originalParent;
         cardReference.transform.Find("Effects").GetComponent<CardEffects>().DeselectCard();
@@ -140,7 +140,7 @@ public class RoomUI : MonoBehaviour
         int i = 0;
         // Entrance children are matched to Room.Entrance by order, so both must list entrances in
         // the same order.
-        foreach (Transform ent in transform.Find("Entrance").transform)
+        foreach (Transform ent in transform.Find("Entrance"))
         {
 
             if (ent.GetComponent<Entrance>().IsActive())
@@ -154,7 +154,7 @@ public class RoomUI : MonoBehaviour
             i++;
         }
 
-        foreach (Transform eff in transform.parent.parent.Find("Effects").transform)
+        foreach (Transform eff in transform.parent.parent.Find("Effects"))
         {
             instance.GetComponent<Room>().SetEffects(eff.gameObject, eff.GetComponent<EffectUI>().GetEffectPosition());
         }
