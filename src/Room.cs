@@ -17,7 +17,7 @@ public class Room : MonoBehaviour
     /// Count of "room" colliders currently overlapping; zero means no overlap, so enter and exit
     /// must stay paired.
     /// </summary>
-    int isValid = 0;
+    int overlapCount = 0;
     bool coroutineRunning = false;
     bool requestDelete = false;
     private float deleteGracePeriod = 0.15f;
@@ -115,7 +115,7 @@ public class Room : MonoBehaviour
             wallValid = wallValid && w.GetComponent<EntranceMaker>().IsValid();
         }
 
-        if (isValid == 0 && entranceValid && wallValid)
+        if (overlapCount == 0 && entranceValid && wallValid)
         {
             this.gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
         }
@@ -124,7 +124,7 @@ public class Room : MonoBehaviour
             this.gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 0.5f, 0.5f, 0.7f);
         }
 
-        if (Input.GetMouseButton(0) && isValid == 0 && entranceValid && wallValid)
+        if (Input.GetMouseButton(0) && overlapCount == 0 && entranceValid && wallValid)
         {
             // Clearing the on-hand reference and removing the card happen before this script is
             // destroyed, leaving the placed room in the scene.
@@ -148,7 +148,7 @@ public class Room : MonoBehaviour
         if(other.gameObject.tag != "room")
             return;
 
-        isValid++;
+        overlapCount++;
     }
 
     void OnTriggerExit2D(Collider2D other)
@@ -156,7 +156,7 @@ public class Room : MonoBehaviour
         if (other.gameObject.tag != "room")
             return;
 
-        isValid--;
+        overlapCount--;
     }
 
     IEnumerator DeleteRoom()
