@@ -7,7 +7,7 @@ public class RoomUI : MonoBehaviour
     private Vector3 originalLocalPosition;
     private Vector3 targetLocalPosition;
     /// <summary>
-    /// Target for the show animation; toToTarget is measured from the starting local position.
+    /// Target for the show animation; toTargetVector is measured from the starting local position.
     /// </summary>
     private Vector3 targetPosition = new Vector3(0, 100, 0);
     private Transform originalParent;
@@ -19,7 +19,7 @@ public class RoomUI : MonoBehaviour
     private float currentDeg = 0;
     private Vector3 toTargetVector;
     private Vector3 newLocalPosition;
-    private bool movetToShowToggle = false;
+    private bool moveToShowToggle = false;
     private bool resetToggle = false;
     private int cardType;
     // Start is called before the first frame update
@@ -71,13 +71,13 @@ public class RoomUI : MonoBehaviour
 
         if (currentDeg == 90)
         {
-            movetToShowToggle = false;
+            moveToShowToggle = false;
         }
     }
 
     void ResetPosition()
     {
-        movetToShowToggle = false;
+        moveToShowToggle = false;
         gameObject.GetComponent<UnityEngine.UI.Image>().raycastTarget = false;
         // Only when fully shown is the card moved back under its original parent and the end pose
         // recorded.
@@ -112,7 +112,7 @@ public class RoomUI : MonoBehaviour
 
     public void Select()
     {
-        movetToShowToggle = true;
+        moveToShowToggle = true;
     }
 
     public void Reset()
@@ -166,7 +166,7 @@ public class RoomUI : MonoBehaviour
     void Update()
     {
         // Show takes priority; Select clears reset only when MoveToShow runs.
-        if (movetToShowToggle)
+        if (moveToShowToggle)
         {
             MoveToShow();
         }
